@@ -114,6 +114,7 @@ namespace openChrome
                     groupBox1.Text = serialPortSetting.Port.ToString() + "已经连接";
                     //通讯响应事件
                     chenCator.OnRawDataReceived += new Communicator.RawDataReceivedHandler(Chencom_OnRawDataReceived);
+                    ((MyProtocols)chenCator.Analyzers).comm.OnDataAnalyzed += chen_OnDataAnalyzed;
                 }
             }
             // The length-meter port prepends its number to the title, while the scale port above
