@@ -167,12 +167,12 @@ namespace openChrome.Tests
 
     /// <summary>
     /// A test's own HTTP server on this machine, serving proxied requests by their path too. It
-    /// keeps "METHOD path?query" of each request.
+    /// keeps "METHOD path?query" of each request, and the path of each answer it ended.
     /// </summary>
     sealed class Server : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
-        public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
+        public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>(), Ended = new ConcurrentQueue<string>();
         public readonly string Url;
         public Func<HttpListenerRequest, string> Answer = request => "page " + request.Url.PathAndQuery;
         readonly IWebProxy proxy = WebRequest.DefaultWebProxy;
@@ -218,7 +218,6 @@ namespace openChrome.Tests
                         response.OutputStream.Flush();
                         Thread.Sleep(500);
                         response.OutputStream.Write(Encoding.ASCII.GetBytes("done"), 0, 4);
-                        Requests.Enqueue("sent " + path);
                     }
                     else
                     {
@@ -230,8 +229,8 @@ namespace openChrome.Tests
                 }
                 catch (Exception)
                 {
-                    Requests.Enqueue("broken " + path);
                 }
+                Ended.Enqueue(path);
             }
         }
 

@@ -81,7 +81,7 @@ namespace CefSharp.WinForms
         {
             CefEventFlags modifiers = (e.Control ? CefEventFlags.ControlDown : 0) | (e.Shift ? CefEventFlags.ShiftDown : 0) | (e.Alt ? CefEventFlags.AltDown : 0);
             bool isKeyboardShortcut = false;
-            e.Handled = KeyboardHandler != null && KeyboardHandler.OnPreKeyEvent(this, browser, KeyType.RawKeyDown, e.KeyValue, e.KeyValue, modifiers, false, ref isKeyboardShortcut);
+            e.Handled = KeyboardHandler != null && KeyboardHandler.OnPreKeyEvent(this, browser, KeyType.RawKeyDown, (int)e.KeyCode, (int)e.KeyCode, modifiers, false, ref isKeyboardShortcut);
         }
 
         /// <summary>
