@@ -110,15 +110,15 @@ namespace openChrome.Tests
                 Run(new[] { "url=" + server.Url, "redirect=/files/a.txt" }, dir =>
                 {
                     string[] cancelled = Directory.GetFiles(Path.GetTempPath(), "cef_dl_cancel_*");
-                    Answer("另存为", dialog => ((Button)dialog.CancelButton).PerformClick());
+                    Answer(f => f.Text == "另存为", dialog => ((Button)dialog.CancelButton).PerformClick());
                     Form1 form = LogIn(server);
                     WaitFor(() => server.Ended.Contains("/files/a.txt"));
                     Assert.Equal(cancelled, Directory.GetFiles(Path.GetTempPath(), "cef_dl_cancel_*"));
 
                     string saved = Path.Combine(dir, "b.txt");
-                    Answer("另存为", dialog =>
+                    Answer(f => f.Text == "另存为", dialog =>
                     {
-                        ComboBox name = Descendants(dialog).OfType<ComboBox>().First(c => c.Text == "b.txt");
+                        ComboBox name = Descendants(dialog).OfType<ComboBox>().First(c => c.Text.EndsWith("b.txt"));
                         name.Text = saved;
                         ((Button)dialog.AcceptButton).PerformClick();
                     });

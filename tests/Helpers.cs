@@ -84,19 +84,19 @@ namespace openChrome.Tests
         }
 
         /// <summary>
-        /// Answers the next window with this title once it shows, from within its modal loop.
+        /// Answers the next window that match finds, from within its modal loop, again at each
+        /// tick until that window is gone (a click may come before the window takes it).
         /// </summary>
-        public static void Answer(string title, Action<Form> answer)
+        public static void Answer(Func<Form, bool> match, Action<Form> answer)
         {
+            Form target = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.Visible);
-                if (form != null)
-                {
-                    timer.Dispose();
-                    answer(form);
-                }
+                target = target ?? Application.OpenForms.Cast<Form>().FirstOrDefault(f => match(f) && f.Visible);
+                if (target == null) return;
+                if (target.Visible && !target.IsDisposed) answer(target);
+                else timer.Dispose();
             };
             timer.Start();
         }
@@ -107,18 +107,11 @@ namespace openChrome.Tests
         public static Func<string> AnswerMessage(DialogResult result)
         {
             string text = null;
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            Answer(f => f.GetType().Name == "MessageBoxForm", box =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box != null)
-                {
-                    timer.Dispose();
-                    text = (string)Field(box, "msgbox_text");
-                    box.DialogResult = result;
-                }
-            };
-            timer.Start();
+                text = (string)Field(box, "msgbox_text");
+                box.DialogResult = result;
+            });
             return () => text;
         }
 

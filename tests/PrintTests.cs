@@ -39,7 +39,7 @@ namespace openChrome.Tests
                     selbevel.printCheck("6", "C3", "false");
                     selbevel.printItem("7", "I4", "false");
                     string preview = null;
-                    Answer("打印预览", form => { preview = form.Controls[0].Text; form.Close(); });
+                    Answer(f => f.Text == "打印预览", form => { preview = form.Controls[0].Text; form.Close(); });
                     selbevel.printPay("8", "P5", "true");
                     Assert.Equal(new[]
                     {

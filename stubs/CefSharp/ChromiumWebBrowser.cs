@@ -21,6 +21,7 @@ namespace CefSharp.WinForms
         private readonly Browser browser;
         private readonly Frame mainFrame;
         private int current = -1;
+        private bool started;
 
         public ChromiumWebBrowser(string address)
         {
@@ -73,8 +74,12 @@ namespace CefSharp.WinForms
         {
             base.OnHandleCreated(e);
             // As with CEF, the first load starts from the message loop, not inside the call that
-            // created the handle.
-            BeginInvoke(new Action(() => Load(address, "GET", null, true)));
+            // created the handle, and only once: a handle can be created again.
+            if (!started)
+            {
+                started = true;
+                BeginInvoke(new Action(() => Load(address, "GET", null, true)));
+            }
         }
 
         private void View_KeyDown(object sender, KeyEventArgs e)
