@@ -25,17 +25,18 @@ namespace openChrome.Tests
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static readonly StringWriter output = new StringWriter();
+        static readonly TextWriter console = TextWriter.Synchronized(output);
         public static readonly string Ini = AppContext.BaseDirectory + "/touch.ini";
 
         static Ui()
         {
-            Console.SetOut(TextWriter.Synchronized(output));
+            Console.SetOut(console);
             Thread thread = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
         }
 
-        public static string Output { get { lock (output) return output.ToString(); } }
+        public static string Output { get { lock (console) return output.ToString(); } }
 
         public static void Run(string[] ini, Action<string> test)
         {
@@ -46,7 +47,7 @@ namespace openChrome.Tests
                 string dir = Path.Combine(Path.GetTempPath(), "openChrome." + Guid.NewGuid().ToString("N"));
                 try
                 {
-                    lock (output) output.GetStringBuilder().Clear();
+                    lock (console) output.GetStringBuilder().Clear();
                     File.WriteAllLines(Ini, new[] { "[TOUCH]" }.Concat(ini));
                     Directory.CreateDirectory(dir);
                     Directory.SetCurrentDirectory(dir);

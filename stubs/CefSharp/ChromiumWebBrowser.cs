@@ -156,9 +156,13 @@ namespace CefSharp.WinForms
                     }
                 }
                 Address = finalUrl;
-                if (!IsDisposed)
+                try
                 {
                     BeginInvoke(new Action(() => view.Text = text));
+                }
+                catch (InvalidOperationException)
+                {
+                    // The window was closed while the page loaded.
                 }
                 FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(mainFrame, finalUrl));
             }) { IsBackground = true }.Start();
