@@ -39,10 +39,14 @@ namespace KoboldCom
         public abstract void Analyze();
 
         /// <summary>
-        /// Where the first frame, or the part of one, starts in the buffer; length is the whole
-        /// frame's length, or 0 while it is not all there.
+        /// The bytes a frame starts with.
         /// </summary>
-        protected abstract int FindFrame(List<byte> bytes, out int length);
+        protected abstract byte[] Start { get; }
+
+        /// <summary>
+        /// The length of the frame at the buffer's start, or 0 while it is not all there.
+        /// </summary>
+        protected abstract int FrameLength(List<byte> bytes);
 
         public void Receive(byte[] bytes)
         {
@@ -51,8 +55,12 @@ namespace KoboldCom
                 buffer.AddRange(bytes);
                 while (true)
                 {
-                    int length;
-                    buffer.RemoveRange(0, FindFrame(buffer, out length));
+                    byte[] start = Start;
+                    int index = IndexOf(buffer, start, 0);
+                    // Bytes before a frame are dropped; without one, only those that may begin it
+                    // are kept.
+                    buffer.RemoveRange(0, index < 0 ? Math.Max(0, buffer.Count - start.Length + 1) : index);
+                    int length = index < 0 ? 0 : FrameLength(buffer);
                     if (length == 0)
                     {
                         return;
@@ -99,15 +107,13 @@ namespace KoboldCom
         public string EndOfLine { get; set; } = "";
         public Encoding Encoding { get; set; } = Encoding.ASCII;
 
-        protected override int FindFrame(List<byte> bytes, out int length)
+        protected override byte[] Start => Encoding.GetBytes(BeginOfLine);
+
+        protected override int FrameLength(List<byte> bytes)
         {
-            byte[] begin = Encoding.GetBytes(BeginOfLine);
             byte[] end = Encoding.GetBytes(EndOfLine);
-            int start = IndexOf(bytes, begin, 0);
-            int stop = start < 0 ? -1 : IndexOf(bytes, end, start + begin.Length);
-            length = stop < 0 ? 0 : stop + end.Length - start;
-            // Without a beginning, only the bytes that may start one are kept.
-            return start < 0 ? Math.Max(0, bytes.Count - begin.Length + 1) : start;
+            int stop = IndexOf(bytes, end, Start.Length);
+            return stop < 0 ? 0 : stop + end.Length;
         }
     }
 
@@ -121,13 +127,12 @@ namespace KoboldCom
         public int LenLength { get; set; }
         public int StaticLength { get; set; }
 
-        protected override int FindFrame(List<byte> bytes, out int length)
+        protected override byte[] Start => Mask ?? new byte[0];
+
+        protected override int FrameLength(List<byte> bytes)
         {
-            byte[] mask = Mask ?? new byte[0];
-            int start = IndexOf(bytes, mask, 0);
-            int size = mask.Length + LenLength + StaticLength;
-            length = start >= 0 && bytes.Count - start >= size ? size : 0;
-            return start < 0 ? Math.Max(0, bytes.Count - mask.Length + 1) : start;
+            int size = Start.Length + LenLength + StaticLength;
+            return bytes.Count >= size ? size : 0;
         }
     }
 }
