@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Concurrent;
 using System.Windows.Forms;
 using KoboldCom;
@@ -8,60 +9,57 @@ namespace openChrome.Tests
 {
     public class DeviceTests
     {
-        [Fact]
-        public void ScannedCodeReachesThePageEscapedWithoutLineBreaks()
+        /// <summary>
+        /// Logs in with a device linked as COM1 under the port key, then runs test.
+        /// </summary>
+        static void LoggedInWith(string portKey, Action<Server, Device> test)
         {
             using (Server server = new Server())
             {
-                Run(new[] { "url=" + server.Url, "BARCODECOM=COM1" }, dir =>
+                Run(new[] { "url=" + server.Url, portKey + "=COM1", "machineid=m7" }, dir =>
                 {
-                    using (Device scanner = new Device(dir, "COM1"))
+                    using (Device device = new Device(dir, "COM1"))
                     {
                         LogIn(server);
-                        scanner.Send("AB'C\r\n");
-                        WaitFor(() => Output.Contains(Script("itemPrint(-1,'AB\\'C')")));
+                        test(server, device);
                     }
                 });
             }
+        }
+
+        [Fact]
+        public void ScannedCodeReachesThePageEscapedWithoutLineBreaks()
+        {
+            LoggedInWith("BARCODECOM", (server, scanner) =>
+            {
+                scanner.Send("AB'C\r\n");
+                WaitFor(() => Output.Contains(Script("itemPrint(-1,'AB\\'C')")));
+            });
         }
 
         [Fact]
         public void ScaleReadingReachesThePageAndTheServer()
         {
-            using (Server server = new Server())
+            LoggedInWith("chencom", (server, scale) =>
             {
-                Run(new[] { "url=" + server.Url, "chencom=COM2", "machineid=m7" }, dir =>
-                {
-                    using (Device scale = new Device(dir, "COM2"))
-                    {
-                        LogIn(server);
-                        scale.Send("wn12.");
-                        scale.Send("50kg");
-                        WaitFor(() => Output.Contains(Script("setChenText('12.50','m7')")) && server.Got("GET /touch/setMabiao2?u=m7&data=12.5"));
-                    }
-                });
-            }
+                scale.Send("wn12.");
+                scale.Send("50kg");
+                WaitFor(() => Output.Contains(Script("setChenText('12.50','m7')")) && server.Got("GET /touch/setMabiao2?u=m7&data=12.5"));
+            });
         }
 
         [Fact]
         public void OnlyTheTwelfthMeterChunkReachesThePage()
         {
-            using (Server server = new Server())
+            LoggedInWith("mabiaocom", (server, meter) =>
             {
-                Run(new[] { "url=" + server.Url, "mabiaocom=COM3", "machineid=m7" }, dir =>
+                for (int i = 1; i <= 12; i++)
                 {
-                    using (Device meter = new Device(dir, "COM3"))
-                    {
-                        LogIn(server);
-                        for (int i = 1; i <= 12; i++)
-                        {
-                            meter.Send("L" + i + "\r\n");
-                        }
-                        WaitFor(() => Output.Contains(Script("setMabiaoText('L12','m7')")));
-                        Assert.Equal(2, Output.Split(new[] { "setMabiaoText" }, 0).Length);
-                    }
-                });
-            }
+                    meter.Send("L" + i + "\r\n");
+                }
+                WaitFor(() => Output.Contains(Script("setMabiaoText('L12','m7')")));
+                Assert.Equal(2, Output.Split(new[] { "setMabiaoText" }, 0).Length);
+            });
         }
 
         [Fact]
