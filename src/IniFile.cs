@@ -47,20 +47,21 @@ namespace openChrome
             lock (fileLock)
             {
                 List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
+                string line = key + "=" + value;
                 int end;
                 int index = FindKey(lines, section, key, out end);
                 if (index >= 0)
                 {
-                    lines[index] = key + "=" + value;
+                    lines[index] = line;
                 }
                 else if (end >= 0)
                 {
-                    lines.Insert(end, key + "=" + value);
+                    lines.Insert(end, line);
                 }
                 else
                 {
                     lines.Add("[" + section + "]");
-                    lines.Add(key + "=" + value);
+                    lines.Add(line);
                 }
                 File.WriteAllLines(path, lines);
             }

@@ -53,9 +53,9 @@ namespace KoboldCom
             lock (buffer)
             {
                 buffer.AddRange(bytes);
+                byte[] start = Start;
                 while (true)
                 {
-                    byte[] start = Start;
                     int index = IndexOf(buffer, start, 0);
                     // Bytes before a frame are dropped; without one, only those that may begin it
                     // are kept.
