@@ -10,6 +10,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Security.Cryptography;
 
 using KoboldCom;
 
@@ -35,6 +36,7 @@ namespace openChrome
         private int loadNum = 0;
         private long chencount = 0;
         private StringBuilder builder = new StringBuilder();
+        private StringBuilder barcodeBuilder = new StringBuilder();
         private string oldData = "";
         private string data = "";
         private long mabiaocount = 0;
@@ -51,7 +53,17 @@ namespace openChrome
             txtUsercode.KeyUp += txtKeyUp;
             txtPass.KeyUp += txtKeyUp;
             txtUsercode.Text = ini.IniReadValue("TOUCH", "username", "");
-            txtPass.Text = ini.IniReadValue("TOUCH", "password", "");
+            string password = ini.IniReadValue("TOUCH", "password", "");
+            try
+            {
+                txtPass.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(password), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                // A password saved before it was encrypted is read as it stands; the next login
+                // with 记住登录名和密码 saves it encrypted.
+                txtPass.Text = password;
+            }
 
             checkBox1.Checked = System.Convert.ToBoolean(ini.IniReadValue("TOUCH", "isChecked", "false"));
             setPanel.Visible = false;
@@ -186,15 +198,16 @@ namespace openChrome
             string pattern = @"wn(\d+\.\d+)kg";
             string inputString = builder.ToString();
 
-            Match match = Regex.Match(inputString, pattern);
+            // The newest frame gives the weight.
+            Match match = Regex.Match(inputString, pattern, RegexOptions.RightToLeft);
             if (match.Success)
             {
                 // 获得匹配到的数字
                 data = match.Groups[1].Value;
 
-                // The buffer is cleared only after a match. Data with no match keeps growing the
-                // buffer.
-                builder.Clear();
+                // After a match the buffer keeps only what follows it, the start of the next frame.
+                // Data with no match keeps growing the buffer.
+                builder.Remove(0, match.Index + match.Length);
             }
 
             // The condition is always true, so the last weight is pushed to the page on every
@@ -243,15 +256,24 @@ namespace openChrome
 
         }
         /// <summary>
-        /// Scanner input goes to the page's itemPrint with -1 as its first argument, stripped of
-        /// line breaks.
+        /// Each scanned code goes to the page's itemPrint with -1 as its first argument once its
+        /// line break has come, so a code split over several chunks arrives whole.
         /// </summary>
         private void Communicator_OnRawDataReceived(byte[] bytes)
         {
             if (browser == null || !browser.IsBrowserInitialized) return;
-            StringBuilder builder = new StringBuilder();
-            builder.Append(communicator.Com.Encoding.GetString(bytes));
-            browser.ExecuteScriptAsync("itemPrint(-1,'" + EscapeJs(Regex.Replace(builder.ToString(),@"\r\n?|\n","")) + "')");
+            barcodeBuilder.Append(communicator.Com.Encoding.GetString(bytes));
+            // The text after the last line break waits for the next chunk.
+            string[] codes = Regex.Split(barcodeBuilder.ToString(), @"\r\n?|\n");
+            barcodeBuilder.Clear().Append(codes[codes.Length - 1]);
+            for (int i = 0; i < codes.Length - 1; i++)
+            {
+                // Empty where a line break's \r and \n came in two chunks.
+                if (codes[i] != "")
+                {
+                    browser.ExecuteScriptAsync("itemPrint(-1,'" + EscapeJs(codes[i]) + "')");
+                }
+            }
         }
         /// <summary>
         /// 转义要放入 JavaScript 单引号字符串的文本
@@ -350,9 +372,9 @@ namespace openChrome
                     // The redirect value is added to the query raw, without URL encoding.
                     typeflas+= "&redirect="+ ini.IniReadValue("TOUCH", "redirect", "");
                 }
-                // Credentials travel in the query string, URL-encoded. Navigate sends the request
-                // as POST with no body.
-                Navigate(ini.IniReadValue("TOUCH", "url", "") + "/home/login?username=" + Uri.EscapeDataString(txtUsercode.Text) + "&password=" + Uri.EscapeDataString(txtPass.Text) + typeflas, null);
+                // Credentials travel URL-encoded in the POST body, so no address holds them; the
+                // flags stay in the query string.
+                Navigate(ini.IniReadValue("TOUCH", "url", "") + "/home/login?" + typeflas.TrimStart('&'), Encoding.UTF8.GetBytes("username=" + Uri.EscapeDataString(txtUsercode.Text) + "&password=" + Uri.EscapeDataString(txtPass.Text)));
             }
             loadNum++;
             // The globals are injected on every main-frame load, because a new page loses the
@@ -439,14 +461,14 @@ namespace openChrome
                 if (checkBox1.Checked)
                 {
                     ini.IniWriteValue("TOUCH", "username", txtUsercode.Text);
-                    ini.IniWriteValue("TOUCH", "password", txtPass.Text); 
+                    // The password is saved encrypted for this Windows user, never as plain text.
+                    ini.IniWriteValue("TOUCH", "password", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(txtPass.Text), null, DataProtectionScope.CurrentUser)));
                 }
             }
         }
 
         /// <summary>
-        /// postDataBytes is ignored. An empty post-data object is attached and the request is sent
-        /// as POST.
+        /// The request is sent as POST, with postDataBytes, where given, as its form body.
         /// </summary>
         public void Navigate(string url, byte[] postDataBytes)
         {
@@ -457,8 +479,13 @@ namespace openChrome
             
             request.InitializePostData();
             var postDataElement = request.PostData.CreatePostDataElement();
+            if (postDataBytes != null)
+            {
+                postDataElement.Bytes = postDataBytes;
+                request.PostData.AddElement(postDataElement);
+            }
             NameValueCollection HeaderCollect = new NameValueCollection();
-            HeaderCollect.Add("Content-Type", "text/html;charset=UTF-8");
+            HeaderCollect.Add("Content-Type", postDataBytes == null ? "text/html;charset=UTF-8" : "application/x-www-form-urlencoded");
 
             request.Headers = HeaderCollect;
 
@@ -569,7 +596,7 @@ namespace openChrome
         /// </summary>
         private void send(double data) {
             HttpClient client = new HttpClient();
-            string url = ini.IniReadValue("TOUCH", "url", "") + "/touch/setMabiao2?u=" + ini.IniReadValue("TOUCH", "machineid", "print1") + "&data=" + data.ToString();
+            string url = ini.IniReadValue("TOUCH", "url", "") + "/touch/setMabiao2?u=" + ini.IniReadValue("TOUCH", "machineid", "print1") + "&data=" + data.ToString(System.Globalization.CultureInfo.InvariantCulture);
             client.GetAsync(url);
         }
     }

@@ -31,7 +31,7 @@ namespace openChrome
                 var match = System. Text.RegularExpressions.Regex.Match(str, @"[-+]?\d*\.?\d+");
                 if (match.Success)
                 {
-                    Data = double.Parse(match.Value);
+                    Data = double.Parse(match.Value, System.Globalization.CultureInfo.InvariantCulture);
                     Valid = true;//Valid对类外部可见
                 }
 

@@ -12,8 +12,8 @@ namespace openChrome.Tests
     public class BrowserTests
     {
         [Theory]
-        [InlineData("1", true, "&type=saas")]
-        [InlineData("2", false, "&redirect=/r")]
+        [InlineData("1", true, "type=saas")]
+        [InlineData("2", false, "redirect=/r")]
         public void LoginLoadsTheUrlThenPostsTheLogin(string loginType, bool remember, string flags)
         {
             using (Server server = new Server())
@@ -27,10 +27,12 @@ namespace openChrome.Tests
                     if (remember) Click(form, "btnLogin");
                     else Key(Field<TextBox>(form, "txtPass"), "OnKeyUp", Keys.Return);
                     WaitFor(() => server.Got("POST /home/login"));
-                    Assert.Equal(new[] { "GET /", "POST /home/login?username=li%20si&password=p%26w" + flags }, server.Requests.Take(2));
+                    Assert.Equal(new[] { "GET /", "POST /home/login?" + flags + " username=li%20si&password=p%26w" }, server.Requests.Take(2));
                     Assert.False(Field<GroupBox>(form, "groupBox1").Visible);
                     IniFile ini = new IniFile(Ini);
-                    Assert.Equal(remember ? "li si|p&w" : "|", ini.IniReadValue("TOUCH", "username", "") + "|" + ini.IniReadValue("TOUCH", "password", ""));
+                    Assert.Equal(remember ? "li si" : "", ini.IniReadValue("TOUCH", "username", ""));
+                    Assert.DoesNotContain("p&w", File.ReadAllText(Ini));
+                    Assert.Equal(remember ? "p&w" : "", Field<TextBox>(Start(), "txtPass").Text);
                 });
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Windows.Forms;
 using KoboldCom;
 using Xunit;
@@ -32,20 +33,31 @@ namespace openChrome.Tests
         {
             LoggedInWith("BARCODECOM", (server, scanner) =>
             {
-                scanner.Send("AB'C\r\n");
+                scanner.Send("AB'");
+                scanner.Send("C\r\n");
                 WaitFor(() => Output.Contains(Script("itemPrint(-1,'AB\\'C')")));
+                Assert.Equal(2, Output.Split(new[] { "itemPrint" }, 0).Length);
             });
         }
 
         [Fact]
         public void ScaleReadingReachesThePageAndTheServer()
         {
-            LoggedInWith("chencom", (server, scale) =>
+            // A culture whose decimal separator is a comma reads the frame's dot all the same.
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+            try
             {
-                scale.Send("wn12.");
-                scale.Send("50kg");
-                WaitFor(() => Output.Contains(Script("setChenText('12.50','m7')")) && server.Got("GET /touch/setMabiao2?u=m7&data=12.5"));
-            });
+                LoggedInWith("chencom", (server, scale) =>
+                {
+                    scale.Send("wn12.");
+                    scale.Send("50kg");
+                    WaitFor(() => Output.Contains(Script("setChenText('12.50','m7')")) && server.Got("GET /touch/setMabiao2?u=m7&data=12.5"));
+                });
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
+            }
         }
 
         [Fact]

@@ -161,7 +161,8 @@ namespace openChrome.Tests
 
     /// <summary>
     /// A test's own HTTP server on this machine, serving proxied requests by their path too. It
-    /// keeps "METHOD path?query" of each request, and the path of each answer it ended.
+    /// keeps "METHOD path?query" of each request, then " body" where it has one, and the path of
+    /// each answer it ended.
     /// </summary>
     sealed class Server : IDisposable
     {
@@ -193,7 +194,8 @@ namespace openChrome.Tests
                 HttpListenerContext context;
                 try { context = listener.GetContext(); } catch (Exception) { return; }
                 string path = context.Request.Url.AbsolutePath;
-                Requests.Enqueue(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
+                string form = new StreamReader(context.Request.InputStream).ReadToEnd();
+                Requests.Enqueue(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + (form == "" ? "" : " " + form));
                 HttpListenerResponse response = context.Response;
                 try
                 {

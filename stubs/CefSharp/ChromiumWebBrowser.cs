@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Mime;
 using System.Text;
@@ -49,12 +50,12 @@ namespace CefSharp.WinForms
 
         public void Back()
         {
-            Load(history[--current], "GET", null, false);
+            Load(history[--current], "GET", null, null, false);
         }
 
         public void Forward()
         {
-            Load(history[++current], "GET", null, false);
+            Load(history[++current], "GET", null, null, false);
         }
 
         public IFrame GetMainFrame()
@@ -78,7 +79,7 @@ namespace CefSharp.WinForms
             if (!started)
             {
                 started = true;
-                BeginInvoke(new Action(() => Load(address, "GET", null, true)));
+                BeginInvoke(new Action(() => Load(address, "GET", null, null, true)));
             }
         }
 
@@ -91,9 +92,9 @@ namespace CefSharp.WinForms
 
         /// <summary>
         /// Loads on a worker thread and ends with FrameLoadEnd on that thread, for a failed page
-        /// too. A response sent as an attachment is a download instead.
+        /// too. A POST sends body. A response sent as an attachment is a download instead.
         /// </summary>
-        private void Load(string url, string method, NameValueCollection headers, bool addToHistory)
+        private void Load(string url, string method, NameValueCollection headers, byte[] body, bool addToHistory)
         {
             new Thread(() =>
             {
@@ -116,7 +117,11 @@ namespace CefSharp.WinForms
                     }
                     if (method == "POST")
                     {
-                        request.ContentLength = 0;
+                        request.ContentLength = body.Length;
+                        using (Stream stream = request.GetRequestStream())
+                        {
+                            stream.Write(body, 0, body.Length);
+                        }
                     }
                     HttpWebResponse response;
                     try
@@ -265,11 +270,11 @@ namespace CefSharp.WinForms
 
             public void LoadRequest(IRequest request)
             {
-                owner.Load(request.Url, request.Method, request.Headers, true);
+                owner.Load(request.Url, request.Method, request.Headers, ((Request)request).Body, true);
             }
         }
 
-        private sealed class Request : IRequest, IPostData, IPostDataElement
+        private sealed class Request : IRequest, IPostData
         {
             public string Url { get; set; }
             public string Method { get; set; } = "GET";
@@ -277,7 +282,12 @@ namespace CefSharp.WinForms
             public IPostData PostData { get; private set; }
 
             /// <summary>
-            /// The body is always empty, so the request is its own post data.
+            /// The added elements' bytes, one after another.
+            /// </summary>
+            public byte[] Body { get; private set; } = new byte[0];
+
+            /// <summary>
+            /// The request is its own post data.
             /// </summary>
             public void InitializePostData()
             {
@@ -286,8 +296,19 @@ namespace CefSharp.WinForms
 
             public IPostDataElement CreatePostDataElement()
             {
-                return this;
+                return new PostDataElement();
             }
+
+            public bool AddElement(IPostDataElement element)
+            {
+                Body = Body.Concat(element.Bytes).ToArray();
+                return true;
+            }
+        }
+
+        private sealed class PostDataElement : IPostDataElement
+        {
+            public byte[] Bytes { get; set; }
         }
 
         private sealed class BeforeDownloadCallback : IBeforeDownloadCallback

@@ -49,10 +49,12 @@ namespace CefSharp
     public interface IPostData
     {
         IPostDataElement CreatePostDataElement();
+        bool AddElement(IPostDataElement element);
     }
 
     public interface IPostDataElement
     {
+        byte[] Bytes { get; set; }
     }
 
     public interface IPopupFeatures
