@@ -166,8 +166,8 @@ namespace openChrome
             _isTimetoExec = false;
         }
         /// <summary>
-        /// Sends a length reading to the server's setMabiao2 endpoint. Failures are only written to
-        /// the console. A new HttpClient is made per call.
+        /// Sends the scale's weight reading to the server's setMabiao2 endpoint. Failures are only
+        /// written to the console. A new HttpClient is made per call.
         /// </summary>
         private async void chen_OnDataAnalyzed(ProtocolAnalyzer<double> m)
         {
