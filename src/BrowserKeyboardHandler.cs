@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using CefSharp;
 using CefSharp.Handler;
 
@@ -23,14 +24,13 @@ namespace openChrome
             {
                 // Acts only on the first key-down, so held-key repeats and char events pass
                 // through to the page.
-                if (type != KeyType.RawKeyDown || !((IChromiumWebBrowserBase)chromiumWebBrowser).IsBrowserInitialized)
+                if (type != KeyType.RawKeyDown || !chromiumWebBrowser.IsBrowserInitialized)
                 {
                     return false;
                 }
                 switch (windowsKeyCode)
                 {
-                    // 123 is the F12 key code.
-                    case 123://F12
+                    case (int)Keys.F12:
                         browser.GetHost().ShowDevTools();
                         return true;
 
@@ -39,31 +39,26 @@ namespace openChrome
                         {
                             return false;
                         }
-                        var chromiumWebBrowserBase = (IChromiumWebBrowserBase)chromiumWebBrowser;
-                        if (chromiumWebBrowserBase == null)
+                        // With Ctrl, Left and Right go back and forward in history. Any other
+                        // key is passed on to the page.
+                        if (windowsKeyCode == (int)Keys.Left)
                         {
-                            return false;
-                        }
-                        // 37 is the Left arrow and 39 is the Right arrow. With Ctrl they go back
-                        // and forward in history. Any other key is passed on to the page.
-                        if (windowsKeyCode == 37)
-                        {
-                            if (chromiumWebBrowserBase.CanGoBack)
+                            if (chromiumWebBrowser.CanGoBack)
                             {
-                                chromiumWebBrowserBase.Back();
+                                chromiumWebBrowser.Back();
                                 return true;
                             }
                             return false;
                         }
                         else
                         {
-                            if (windowsKeyCode != 39)
+                            if (windowsKeyCode != (int)Keys.Right)
                             {
                                 return false;
                             }
-                            if (chromiumWebBrowserBase.CanGoForward)
+                            if (chromiumWebBrowser.CanGoForward)
                             {
-                                chromiumWebBrowserBase.Forward();
+                                chromiumWebBrowser.Forward();
                                 return true;
                             }
                             return false;
