@@ -176,7 +176,7 @@ namespace openChrome
             {
                 HttpClient client = new HttpClient();
                 string url = ini.IniReadValue("TOUCH", "url", "") + "/touch/setMabiao2?u=" + ini.IniReadValue("TOUCH", "machineid", "print1") + "&data=" + m?.ToString();
-                HttpResponseMessage response = await client.GetAsync(url);
+                await client.GetAsync(url);
             }
             catch (Exception ex)
             {
@@ -241,13 +241,11 @@ namespace openChrome
                 return;
             }
             if (browser == null || !browser.IsBrowserInitialized) return;
-            StringBuilder builder = new StringBuilder();
-            builder.Append(communicator.Com.Encoding.GetString(bytes));
             try
             {
                 // Line breaks are removed and the text escaped before it goes inside single
                 // quotes. A raw quote or backslash would break the script.
-                browser.ExecuteScriptAsync("setMabiaoText('" + EscapeJs(Regex.Replace(builder.ToString(), @"\r\n?|\n", "")) + "','" + ini.IniReadValue("TOUCH", "machineid", "print1") + "')");
+                browser.ExecuteScriptAsync("setMabiaoText('" + EscapeJs(Regex.Replace(communicator.Com.Encoding.GetString(bytes), @"\r\n?|\n", "")) + "','" + ini.IniReadValue("TOUCH", "machineid", "print1") + "')");
             }catch(Exception ex)
             {
                 Console.WriteLine(ex.ToString());
