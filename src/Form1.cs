@@ -360,19 +360,19 @@ namespace openChrome
             // /home/login. The register path sets loadNum to 1, which skips it.
             if (loadNum == 0)
             {
-                string typeflas = "";
+                string typeFlags = "";
                 if (ini.IniReadValue("TOUCH", "LOGINTYPE", "1") == "1")
                 {
-                    typeflas = "&type=saas";
+                    typeFlags = "&type=saas";
                 }
                 if (ini.IniReadValue("TOUCH", "redirect", "") != "")
                 {
                     // The redirect value is added to the query raw, without URL encoding.
-                    typeflas+= "&redirect="+ ini.IniReadValue("TOUCH", "redirect", "");
+                    typeFlags+= "&redirect="+ ini.IniReadValue("TOUCH", "redirect", "");
                 }
                 // Credentials travel URL-encoded in the POST body, so no address holds them; the
                 // flags stay in the query string.
-                Navigate(ini.IniReadValue("TOUCH", "url", "") + "/home/login?" + typeflas.TrimStart('&'), Encoding.UTF8.GetBytes("username=" + Uri.EscapeDataString(txtUsercode.Text) + "&password=" + Uri.EscapeDataString(txtPass.Text)));
+                Navigate(ini.IniReadValue("TOUCH", "url", "") + "/home/login?" + typeFlags.TrimStart('&'), Encoding.UTF8.GetBytes("username=" + Uri.EscapeDataString(txtUsercode.Text) + "&password=" + Uri.EscapeDataString(txtPass.Text)));
             }
             loadNum++;
             // The globals are injected on every main-frame load, because a new page loses the
